@@ -360,6 +360,7 @@ public class LManage : MonoBehaviour {
 			Headshot.SetActive (true);
 			WeaponBehavior.HeadShot =  false;
 			WeaponBehavior.BodyShot = false;
+			CancelInvoke ("HeadshotClose");
 			Invoke ("HeadshotClose", 2.3f);
 
 			totalscore += 500;
@@ -377,6 +378,7 @@ public class LManage : MonoBehaviour {
 			WeaponBehavior.BodyShot = false;
 			WeaponBehavior.HeadShot  = false;
 			totalscore += 250;
+			CancelInvoke ("BodyshotClose");
 			Invoke ("BodyshotClose", 1f);
 			PlayerPrefs.SetInt ("TotalScore", totalscore);
 			PlayerPrefs.SetInt ("TotalGold", totalgold);

@@ -32,7 +32,7 @@ public class NavMesh : MonoBehaviour {
 	void Update () {
 		target.SetDestination (obj1.transform.position);
 		distance = Vector3.Distance (transform.position, target1.position);
-		if (distance <= 8f || isfire ) {
+		if (distance > 8f || isfire ) {
 			anim.Play (runAnim.name, PlayMode.StopAll);
 		} else {
 			Attack();

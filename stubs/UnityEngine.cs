@@ -66,6 +66,10 @@ namespace UnityEngine {
 			Engine.invokes.Add ((Time.time + time, this, methodName));
 		}
 
+		public void CancelInvoke (string methodName) {
+			Engine.invokes.RemoveAll (i => i.behaviour == this && i.method == methodName);
+		}
+
 		internal void Call (string methodName) {
 			MethodInfo method = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method != null) method.Invoke (this, null);

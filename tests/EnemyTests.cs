@@ -5,32 +5,34 @@ public class EnemyTests {
 	const RigidbodyConstraints Frozen = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
 
 	[Fact]
-	public void NavMeshEnemyHeadsForThePlayerAndAttacksFromAfar () {
+	public void NavMeshEnemyHeadsForThePlayerAndAttacksWithin8 () {
 		LevelScene scene = Game.Play (3);
 		NavMesh enemy = scene.enemies [3];
+		scene.wolves [3].isDie = true;
 		Assert.Equal (scene.player.transform.position, enemy.GetComponent<NavMeshAgent> ().destination);
+		Assert.True (enemy.anim.IsPlaying ("run"));
+		Assert.Equal (100f, scene.player.health, 3);
+		enemy.transform.position = scene.player.transform.position + new Vector3 (0f, 0f, 8f);
+		Game.Run (1);
 		Assert.True (enemy.anim.IsPlaying ("attack"));
 		Assert.Equal (99.9f, scene.player.health, 3);
 		Assert.Equal (Frozen, enemy.GetComponent<Rigidbody> ().constraints);
 	}
 
 	[Fact]
-	public void NavMeshEnemyRunsWithin8OrFiredAtAndADeadOneNeverHits () {
+	public void NavMeshEnemyRunsWhenFiredAtAndADeadOneNeverHits () {
 		LevelScene scene = Game.Play (3);
 		NavMesh enemy = scene.enemies [3];
 		scene.wolves [3].isDie = true;
+		enemy.transform.position = scene.player.transform.position + new Vector3 (0f, 0f, 1f);
 		enemy.isfire = true;
 		Game.Run (1);
 		Assert.True (enemy.anim.IsPlaying ("run"));
 		enemy.isfire = false;
-		enemy.transform.position = scene.player.transform.position + new Vector3 (0f, 0f, 8f);
-		Game.Run (1);
-		Assert.True (enemy.anim.IsPlaying ("run"));
-		enemy.transform.position = scene.player.transform.position + new Vector3 (0f, 0f, 9f);
 		enemy.isDie = true;
 		Game.Run (1);
 		Assert.True (enemy.anim.IsPlaying ("run"));
-		Assert.Equal (99.9f, scene.player.health, 3);
+		Assert.Equal (100f, scene.player.health, 3);
 	}
 
 	[Fact]
@@ -74,7 +76,7 @@ public class EnemyTests {
 		Assert.Equal (position, wolf.transform.position);
 		wolf.transform.position = scene.player.transform.position;
 		Game.Run (1);
-		Assert.Equal (99.9f, scene.player.health, 3);
+		Assert.Equal (100f, scene.player.health, 3);
 		Assert.False (wolf.GetComponent<Animation> ().IsPlaying ("attack"));
 	}
 }
