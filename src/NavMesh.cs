@@ -7,7 +7,7 @@ using UnityEngine;
 public class NavMesh : MonoBehaviour {
 
 	public GameObject obj1;
-	private UnityEngine.NavMeshAgent target;
+	private UnityEngine.NavMeshAgent agent;
 	public float distance;
 	public Transform target1;
 	public Animation anim;
@@ -25,12 +25,12 @@ public class NavMesh : MonoBehaviour {
 		instance = this;
 		
 		anim =  GetComponent<Animation>();
-		target = GetComponent<UnityEngine.NavMeshAgent>();
+		agent = GetComponent<UnityEngine.NavMeshAgent>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		target.SetDestination (obj1.transform.position);
+		agent.SetDestination (obj1.transform.position);
 		distance = Vector3.Distance (transform.position, target1.position);
 		if (distance > 8f || isfire ) {
 			anim.Play (runAnim.name, PlayMode.StopAll);
